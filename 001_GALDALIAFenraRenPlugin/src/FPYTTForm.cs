@@ -318,7 +318,7 @@ namespace GALDALIA.FenraRen.Plugin
                 userConfigsManagerPlugin.CreatePluginConfig("FenraRen", "SysConfig.json", model, "GetData");
                 model = userConfigsManagerPlugin.ReadPluginConfig<InvoiceConigurationModel>("FenraRen", "SysConfig.json", "GetData");
             }
-            pnlMain.BackgroundImage = Image.FromFile(System.Windows.Forms.Application.StartupPath + "\\Images\\welcome.jpg");
+            pnlMain.BackgroundImage = Image.FromFile(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Images", "welcome.jpg"));
             ConfigManager.sysUserModel = model;
             ShowCompany();
             UserDataModel userInfo = new UserDataModel();
@@ -414,7 +414,7 @@ namespace GALDALIA.FenraRen.Plugin
                 }
             }
 
-            pnlMain.BackgroundImage = Image.FromFile(System.Windows.Forms.Application.StartupPath + "\\Images\\welcome.jpg");
+            pnlMain.BackgroundImage = Image.FromFile(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Images", "welcome.jpg"));
         }
 
         #region 检测磁盘
@@ -496,24 +496,24 @@ namespace GALDALIA.FenraRen.Plugin
             if (GetAisinoProcId() != -1)
             {
                 OpenSoftware.Text = "开票软件已启动";
-                OpenSoftware.Image = Image.FromFile(System.Windows.Forms.Application.StartupPath + "\\Images\\right.png");
+                OpenSoftware.Image = Image.FromFile(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Images", "right.png"));
             }
             else
             {
                 OpenSoftware.Text = "开票软件未启动";
-                OpenSoftware.Image = Image.FromFile(System.Windows.Forms.Application.StartupPath + "\\Images\\false.png");
+                OpenSoftware.Image = Image.FromFile(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Images", "false.png"));
             }
 
             //检查网络状态
             if (INIHelper.PingIpOrDomainName("www.baidu.com"))
             {
                 NetStateLabel.Text = "网络连接正常";
-                NetStateLabel.Image = Image.FromFile(System.Windows.Forms.Application.StartupPath + "\\Images\\right.png");
+                NetStateLabel.Image = Image.FromFile(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Images", "right.png"));
             }
             else
             {
                 NetStateLabel.Text = "网络连接异常";
-                NetStateLabel.Image = Image.FromFile(System.Windows.Forms.Application.StartupPath + "\\Images\\false.png");
+                NetStateLabel.Image = Image.FromFile(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Images", "false.png"));
             }
         }
 
@@ -549,7 +549,7 @@ namespace GALDALIA.FenraRen.Plugin
             ShowConpany();
             label7.BackColor = Color.FromArgb(0, 121, 204);
             HideCustomer();
-            pictureBox3.Image = System.Drawing.Image.FromFile(System.Windows.Forms.Application.StartupPath + "\\Images\\btn2.png");
+            pictureBox3.Image = System.Drawing.Image.FromFile(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Images", "btn2.png"));
             ShowMessagePanel.Visible = false;
         }
 
@@ -718,7 +718,7 @@ namespace GALDALIA.FenraRen.Plugin
             });
         }
 
-        private void ShowProgress(double totalCount, double count, int invoiceCount)
+        public void ShowProgress(double totalCount, double count, int invoiceCount)
         {
             userForm.Run(totalCount, count, dataCount);
         }
@@ -857,7 +857,7 @@ namespace GALDALIA.FenraRen.Plugin
                     {
                         if (flag)
                         {
-                            SqlLite.DeleteInvoice(fpmodel[i].InvoiceCode, fpmodel[i].InvoiceNo, fpmodel[i].InvoiceKind);
+                            SqlLite.DeleteInvoice(fpmodel[i].InvoiceNo, fpmodel[i].InvoiceCode, fpmodel[i].InvoiceKind);
                         }
                         Host.Logger.Info(fpMessage + "上传成功~！");
 
@@ -972,12 +972,12 @@ namespace GALDALIA.FenraRen.Plugin
         #region 关闭窗口事件
         private void close_MouseHover(object sender, EventArgs e)
         {
-            closeButton.Image = Image.FromFile(System.Windows.Forms.Application.StartupPath + "\\Images\\close-hover.png");
+            closeButton.Image = Image.FromFile(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Images", "close-hover.png"));
         }
 
         private void close_MouseLeave(object sender, EventArgs e)
         {
-            closeButton.Image = Image.FromFile(System.Windows.Forms.Application.StartupPath + "\\Images\\close.png");
+            closeButton.Image = Image.FromFile(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Images", "close.png"));
         }
 
         private void close_Click(object sender, EventArgs e)
@@ -1000,12 +1000,12 @@ namespace GALDALIA.FenraRen.Plugin
 
         private void mini_MouseHover(object sender, EventArgs e)
         {
-            mini.Image = Image.FromFile(System.Windows.Forms.Application.StartupPath + "\\Images\\mini-hover.png");
+            mini.Image = Image.FromFile(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Images", "mini-hover.png"));
         }
 
         private void mini_MouseLeave(object sender, EventArgs e)
         {
-            mini.Image = Image.FromFile(System.Windows.Forms.Application.StartupPath + "\\Images\\mini.png");
+            mini.Image = Image.FromFile(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Images", "mini.png"));
         }
 
         private void mini_Click(object sender, EventArgs e)
@@ -1047,12 +1047,12 @@ namespace GALDALIA.FenraRen.Plugin
         {
             refreshTimer.Stop();
             button1Flag = true;
-            buttom1.Image = System.Drawing.Image.FromFile(System.Windows.Forms.Application.StartupPath + "\\Images\\bottom1-focus.jpg");
-            bottom2.Image = System.Drawing.Image.FromFile(System.Windows.Forms.Application.StartupPath + "\\Images\\bottom2.jpg");
+            buttom1.Image = System.Drawing.Image.FromFile(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Images", "bottom1-focus.jpg"));
+            bottom2.Image = System.Drawing.Image.FromFile(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Images", "bottom2.jpg"));
             label1.ForeColor = Color.FromArgb(1, 121, 204);
             label1.BackColor = Color.FromArgb(224, 231, 241);
             label2.ForeColor = Color.FromArgb(99, 106, 119);
-            SettingPicture.Image = System.Drawing.Image.FromFile(System.Windows.Forms.Application.StartupPath + "\\Images\\bottom4.jpg");
+            SettingPicture.Image = System.Drawing.Image.FromFile(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Images", "bottom4.jpg"));
             SettingLable.ForeColor = Color.FromArgb(99, 106, 119);
             SettingLable.BackColor = Color.FromArgb(224, 231, 241);
             button2Flag = false;
@@ -1073,12 +1073,12 @@ namespace GALDALIA.FenraRen.Plugin
         {
             refreshTimer.Stop();
             button2Flag = true;
-            bottom2.Image = System.Drawing.Image.FromFile(System.Windows.Forms.Application.StartupPath + "\\Images\\bottom2-focus.jpg");
-            buttom1.Image = System.Drawing.Image.FromFile(System.Windows.Forms.Application.StartupPath + "\\Images\\bottom1.jpg");
+            bottom2.Image = System.Drawing.Image.FromFile(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Images", "bottom2-focus.jpg"));
+            buttom1.Image = System.Drawing.Image.FromFile(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Images", "bottom1.jpg"));
             label2.ForeColor = Color.FromArgb(1, 121, 204);
             label2.BackColor = Color.FromArgb(224, 231, 241);
             label1.ForeColor = Color.FromArgb(99, 106, 119);
-            SettingPicture.Image = System.Drawing.Image.FromFile(System.Windows.Forms.Application.StartupPath + "\\Images\\bottom4.jpg");
+            SettingPicture.Image = System.Drawing.Image.FromFile(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Images", "bottom4.jpg"));
             SettingLable.ForeColor = Color.FromArgb(99, 106, 119);
             SettingLable.BackColor = Color.FromArgb(224, 231, 241);
             button1Flag = false;
@@ -1086,7 +1086,7 @@ namespace GALDALIA.FenraRen.Plugin
             label7.BackColor = Color.FromArgb(0, 121, 204);
             ReadConfig();
             HideCustomer();
-            pictureBox3.Image = System.Drawing.Image.FromFile(System.Windows.Forms.Application.StartupPath + "\\Images\\btn2.png");
+            pictureBox3.Image = System.Drawing.Image.FromFile(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Images", "btn2.png"));
             ShowMessagePanel.Visible = false;
         }
 
@@ -1200,25 +1200,25 @@ namespace GALDALIA.FenraRen.Plugin
 
         private void pictureBox3_MouseHover(object sender, EventArgs e)
         {
-            pictureBox3.Image = System.Drawing.Image.FromFile(System.Windows.Forms.Application.StartupPath + "\\Images\\btn2-hover.png");
+            pictureBox3.Image = System.Drawing.Image.FromFile(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Images", "btn2-hover.png"));
             label7.BackColor = Color.FromArgb(24, 133, 208);
         }
 
         private void pictureBox3_MouseLeave(object sender, EventArgs e)
         {
-            pictureBox3.Image = System.Drawing.Image.FromFile(System.Windows.Forms.Application.StartupPath + "\\Images\\btn2.png");
+            pictureBox3.Image = System.Drawing.Image.FromFile(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Images", "btn2.png"));
             label7.BackColor = Color.FromArgb(0, 121, 204);
         }
 
         private void label7_MouseHover(object sender, EventArgs e)
         {
-            pictureBox3.Image = System.Drawing.Image.FromFile(System.Windows.Forms.Application.StartupPath + "\\Images\\btn2-hover.png");
+            pictureBox3.Image = System.Drawing.Image.FromFile(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Images", "btn2-hover.png"));
             label7.BackColor = Color.FromArgb(24, 133, 208);
         }
 
         private void label7_MouseLeave(object sender, EventArgs e)
         {
-            pictureBox3.Image = System.Drawing.Image.FromFile(System.Windows.Forms.Application.StartupPath + "\\Images\\btn2.png");
+            pictureBox3.Image = System.Drawing.Image.FromFile(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Images", "btn2.png"));
             label7.BackColor = Color.FromArgb(0, 121, 204);
         }
 
@@ -1353,7 +1353,7 @@ namespace GALDALIA.FenraRen.Plugin
                         // process.
                         if (allHms.Count == 0)
                         {
-                            pnlMain.BackgroundImage = Image.FromFile(System.Windows.Forms.Application.StartupPath + "\\Images\\welcome.jpg");
+                            pnlMain.BackgroundImage = Image.FromFile(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Images", "welcome.jpg"));
                         }
                         else
                         {
@@ -1470,7 +1470,7 @@ namespace GALDALIA.FenraRen.Plugin
             return "";
         }
 
-        private bool initTitle()
+        internal bool initTitle()
         {
             List<string> list = new List<string>();
             list.Add("开具增值税专用发票");
@@ -1610,16 +1610,16 @@ namespace GALDALIA.FenraRen.Plugin
         private void updata_bottom_Click(object sender, EventArgs e)
         {
             refreshTimer.Stop();
-            buttom1.Image = System.Drawing.Image.FromFile(System.Windows.Forms.Application.StartupPath + "\\Images\\bottom1.jpg");
+            buttom1.Image = System.Drawing.Image.FromFile(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Images", "bottom1.jpg"));
             label1.ForeColor = Color.FromArgb(99, 106, 119);
             label1.BackColor = Color.FromArgb(224, 231, 241);
-            bottom2.Image = System.Drawing.Image.FromFile(System.Windows.Forms.Application.StartupPath + "\\Images\\bottom2.jpg");
+            bottom2.Image = System.Drawing.Image.FromFile(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Images", "bottom2.jpg"));
             label2.ForeColor = Color.FromArgb(99, 106, 119);
             label2.BackColor = Color.FromArgb(224, 231, 241);
-            SettingPicture.Image = System.Drawing.Image.FromFile(System.Windows.Forms.Application.StartupPath + "\\Images\\bottom4.jpg");
+            SettingPicture.Image = System.Drawing.Image.FromFile(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Images", "bottom4.jpg"));
             SettingLable.ForeColor = Color.FromArgb(99, 106, 119);
             SettingLable.BackColor = Color.FromArgb(224, 231, 241);
-            updata_bottom.Image = System.Drawing.Image.FromFile(System.Windows.Forms.Application.StartupPath + "\\Images\\bottom3-focus.jpg");
+            updata_bottom.Image = System.Drawing.Image.FromFile(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Images", "bottom3-focus.jpg"));
             updateLabel.ForeColor = Color.FromArgb(1, 121, 204);
             updateLabel.BackColor = Color.FromArgb(224, 231, 241);
             // While a read is running, the progress control is shown. Otherwise the records view
@@ -1691,13 +1691,13 @@ namespace GALDALIA.FenraRen.Plugin
         private void SettingPicture_Click(object sender, EventArgs e)
         {
             refreshTimer.Stop();
-            buttom1.Image = System.Drawing.Image.FromFile(System.Windows.Forms.Application.StartupPath + "\\Images\\bottom1.jpg");
+            buttom1.Image = System.Drawing.Image.FromFile(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Images", "bottom1.jpg"));
             label1.ForeColor = Color.FromArgb(99, 106, 119);
             label1.BackColor = Color.FromArgb(224, 231, 241);
-            bottom2.Image = System.Drawing.Image.FromFile(System.Windows.Forms.Application.StartupPath + "\\Images\\bottom2.jpg");
+            bottom2.Image = System.Drawing.Image.FromFile(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Images", "bottom2.jpg"));
             label2.ForeColor = Color.FromArgb(99, 106, 119);
             label2.BackColor = Color.FromArgb(224, 231, 241);
-            SettingPicture.Image = System.Drawing.Image.FromFile(System.Windows.Forms.Application.StartupPath + "\\Images\\bottom4-focus.jpg");
+            SettingPicture.Image = System.Drawing.Image.FromFile(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Images", "bottom4-focus.jpg"));
             SettingLable.ForeColor = Color.FromArgb(1, 121, 204);
             SettingLable.BackColor = Color.FromArgb(224, 231, 241);
 

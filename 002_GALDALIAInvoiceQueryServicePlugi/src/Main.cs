@@ -15,13 +15,13 @@ namespace GALDALIA.InvoiceQueryService.Plugin
     {
 
         [System.Runtime.InteropServices.DllImportAttribute("fpjk.dll", EntryPoint = "HxfpQuery", CharSet = System.Runtime.InteropServices.CharSet.Unicode, SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.StdCall)]
-        public static extern void ReceiveInterface(out IInvoiceQuery invoice);
+        public static extern void ReceiveInterface(out GALDALIA.FenraRen.Plugin.IInvoiceQuery invoice);
         [System.Runtime.InteropServices.DllImportAttribute("fpjk.dll", EntryPoint = "BwfpQuery", CharSet = System.Runtime.InteropServices.CharSet.Unicode, SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.StdCall)]
-        public static extern void BwReceiveInterface(out IInvoiceQuery invoice);
+        public static extern void BwReceiveInterface(out GALDALIA.FenraRen.Plugin.IInvoiceQuery invoice);
 
         public static string GetData(string type, string startDate, string endDate)
         {
-            IInvoiceQuery iInvoice = null;
+            GALDALIA.FenraRen.Plugin.IInvoiceQuery iInvoice = null;
             // Only "1" and "2" fetch an interface; any other type leaves iInvoice null and the
             // calls below throw.
             if (type == "1")

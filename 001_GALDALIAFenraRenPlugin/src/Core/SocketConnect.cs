@@ -167,7 +167,7 @@ namespace GALDALIA.FenraRen.Plugin.Core
 
                 fpytt.PutData(strSearch, 513);
             }
-            else if (tdjkmodel.jkbm == "SKPFPKJ")
+            else if (tdjkmodel.InterfaceCode == "SKPFPKJ")
             {
                 fpytt.ChangeData(tdjkmodel.body);
             }
@@ -196,10 +196,10 @@ namespace GALDALIA.FenraRen.Plugin.Core
             // result is compared as a string, so only the exact text "true" counts as success.
             if (invoice.result.Equals("true"))
             {
-                sbXml.Append("<fplxdm>").Append(invoice.data.fplxdm).AppendLine("</fplxdm>");
-                sbXml.Append("<dqfpdm>").Append(invoice.data.fpdm).AppendLine("</dqfpdm>");
-                sbXml.Append("<dqfphm>").Append(invoice.data.fphm).AppendLine("</dqfphm>");
-                sbXml.Append("<fpdm>").Append(invoice.data.fpdm).AppendLine("</fpdm>");
+                sbXml.Append("<fplxdm>").Append(invoice.data.InvoiceTypeCode).AppendLine("</fplxdm>");
+                sbXml.Append("<dqfpdm>").Append(invoice.data.InvoiceCode).AppendLine("</dqfpdm>");
+                sbXml.Append("<dqfphm>").Append(invoice.data.InvoiceNo).AppendLine("</dqfphm>");
+                sbXml.Append("<fpdm>").Append(invoice.data.InvoiceCode).AppendLine("</fpdm>");
             }
             else
             {
@@ -292,28 +292,28 @@ namespace GALDALIA.FenraRen.Plugin.Core
         {
             JavaScriptSerializer serializer = new JavaScriptSerializer();
             ElectronicReturnInfo returnInfo = serializer.Deserialize<ElectronicReturnInfo>(returnStr);
-            string kplxdm = returnInfo.data.fplxdm;
+            string kplxdm = returnInfo.data.InvoiceTypeCode;
 
-            string year = SplitCode.SplitString(returnInfo.data.kprq, '-')[0];
+            string year = SplitCode.SplitString(returnInfo.data.IssueDate, '-')[0];
 
             StringBuilder sbXml = new StringBuilder();
             sbXml.AppendLine(@"<?xml version=""1.0"" encoding=""gbk""?>");
             sbXml.AppendLine(@"<business comment=""发票开具"" id=""FPKJ"">");
             sbXml.AppendLine(@"<body yylxdm=""1"">");
             sbXml.AppendLine(@"<output>");
-            sbXml.Append("<fplxdm>").Append(returnInfo.data.fplxdm).AppendLine("</fplxdm>");
-            sbXml.Append("<fpdm>").Append(returnInfo.data.fpdm).AppendLine("</fpdm>");
-            sbXml.Append("<fphm>").Append(returnInfo.data.fphm).AppendLine("</fphm>");
-            sbXml.Append("<kprq>").Append(returnInfo.data.kprq).AppendLine("</kprq>");
-            sbXml.Append("<hjje>").Append(returnInfo.data.hjje).AppendLine("</hjje>");
+            sbXml.Append("<fplxdm>").Append(returnInfo.data.InvoiceTypeCode).AppendLine("</fplxdm>");
+            sbXml.Append("<fpdm>").Append(returnInfo.data.InvoiceCode).AppendLine("</fpdm>");
+            sbXml.Append("<fphm>").Append(returnInfo.data.InvoiceNo).AppendLine("</fphm>");
+            sbXml.Append("<kprq>").Append(returnInfo.data.IssueDate).AppendLine("</kprq>");
+            sbXml.Append("<hjje>").Append(returnInfo.data.TotalAmount).AppendLine("</hjje>");
             // The tax code passes through CodeReplace before it is placed in the XML.
-            sbXml.Append("<skm>").Append(ConfigManager.CodeReplace(returnInfo.data.skm)).AppendLine("</skm>");
+            sbXml.Append("<skm>").Append(ConfigManager.CodeReplace(returnInfo.data.TaxControlCode)).AppendLine("</skm>");
 
             // The jym element is written only for invoice types 026 and 007. Other types leave it
             // out.
             if (kplxdm.Contains("026") || kplxdm.Contains("007"))
             {
-                sbXml.Append("<jym>").Append(returnInfo.data.jym).AppendLine("</jym>");
+                sbXml.Append("<jym>").Append(returnInfo.data.CheckCode).AppendLine("</jym>");
             }
 
             sbXml.Append("<returncode>").Append(returnInfo.data.returncode).AppendLine("</returncode>");

@@ -78,7 +78,7 @@ namespace GALDALIA.FenraRen.Plugin.Core
             st1.AppendLine("insert into Invoice(invoicetype,opentime,invoicenumber,invoicecode,buytaxcode,upresult,reason,message,createtime) values");
             // upresult stores "True" or "False". createtime uses the same sortable format as the
             // other time columns.
-            st1.AppendLine("('" + Escape(model.FPZL) + "','" + Escape(model.KPRQ) + "','" + Escape(model.FPDM) + "','" + Escape(model.FPHM) + "','" + Escape(model.XFSH) + "','" + data.Success.ToString() + "','" + Escape(data.ErrorMessage) + "','" + Escape(invoiceMessage) + "','" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "')");
+            st1.AppendLine("('" + Escape(model.InvoiceKind) + "','" + Escape(model.IssueDate) + "','" + Escape(model.InvoiceCode) + "','" + Escape(model.InvoiceNo) + "','" + Escape(model.SellerTaxNo) + "','" + data.Success.ToString() + "','" + Escape(data.ErrorMessage) + "','" + Escape(invoiceMessage) + "','" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "')");
             int dd = StaticHost.Host.DbOperator.RunSql(st1.ToString());
             // A zero result from RunSql is reported as a failed insert.
             if (dd == 0)
