@@ -16,7 +16,8 @@ namespace GALDALIA.FenraRen.Plugin.OtherForm
         {
             this.form = form;
             InitializeComponent();
-            VisibleChanged += (s, e) => { if (Visible) ReadSetting(); };
+            Load += (s, e) => ReadSetting();
+            VisibleChanged += (s, e) => { if (Visible && IsHandleCreated) ReadSetting(); };
         }
 
         private void ReadSetting()

@@ -23,7 +23,8 @@ namespace GALDALIA.FenraRen.Plugin.OtherForm
             InitializeComponent();
             startPicker.Value = Convert.ToDateTime(startTime);
             startPicker.ValueChanged += (s, e) => GetUpResult();
-            VisibleChanged += (s, e) => { if (Visible) GetUpResult(); };
+            Load += (s, e) => GetUpResult();
+            VisibleChanged += (s, e) => { if (Visible && IsHandleCreated) GetUpResult(); };
         }
 
         /// <summary>
