@@ -17,7 +17,7 @@ namespace GALDALIA.FenraRen.Plugin.OtherForm
             this.form = form;
             InitializeComponent();
             Load += (s, e) => ReadSetting();
-            VisibleChanged += (s, e) => { if (Visible && IsHandleCreated) ReadSetting(); };
+            VisibleChanged += (s, e) => { if (Visible) ReadSetting(); };
         }
 
         private void ReadSetting()

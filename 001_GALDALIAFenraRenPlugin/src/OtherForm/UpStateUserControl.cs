@@ -24,7 +24,7 @@ namespace GALDALIA.FenraRen.Plugin.OtherForm
             startPicker.Value = Convert.ToDateTime(startTime);
             startPicker.ValueChanged += (s, e) => GetUpResult();
             Load += (s, e) => GetUpResult();
-            VisibleChanged += (s, e) => { if (Visible && IsHandleCreated) GetUpResult(); };
+            VisibleChanged += (s, e) => { if (Visible) GetUpResult(); };
         }
 
         /// <summary>
