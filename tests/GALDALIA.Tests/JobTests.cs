@@ -123,7 +123,7 @@ namespace GALDALIA.Tests
             int days = (DateTime.Today - new DateTime(2020, 8, 1)).Days;
             app.Host.SysConfigsManager.CreatePluginConfig("FenraRen", "DataExtraction.json", new SysConfigModel { IsRead = "true", OftenTime = days.ToString() });
             app.Click(app.Form, "_HXTimer_Elapsed");
-            AppFixture.WaitFor(() => Read(Path.Combine(app.Root, "host.log")).Contains("00012001"), "the daily read");
+            AppFixture.WaitFor(() => Read(Path.Combine(app.Root, "host.log")).Split('\n').Any(l => l.Contains("daily invoice read") && l.Contains("00012001")), "the daily read");
             Assert.Equal(days.ToString(), ConfigManager.sysConfigModel.OftenTime);
         }
 
