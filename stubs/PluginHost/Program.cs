@@ -18,6 +18,9 @@ namespace GALDALIA.PluginHost
         [DllImport("user32.dll")]
         private static extern int RegisterWindow(string title, CopyDataCallback callback);
 
+        [DllImport("libc")]
+        private static extern void _exit(int status);
+
         private static CopyDataCallback keepAlive;
 
         [STAThread]
@@ -30,6 +33,9 @@ namespace GALDALIA.PluginHost
             Form form = LoadPluginForm(Assembly.LoadFrom(Path.Combine(baseDir, "GALDALIA.FenraRen.Plugin.dll")), host);
             Application.ThreadException += (s, e) => host.SysLog.Error(e.Exception.ToString());
             Application.Run(form);
+            // The user32 stand-in's listener thread, attached to Mono once a WM_COPYDATA reply has
+            // come in, keeps Mono's own shutdown (and Environment.Exit) waiting: end the process here.
+            _exit(0);
         }
 
         /// <summary>Creates the assembly's [PluginExport] form with its Host set and its window registered.</summary>
