@@ -453,11 +453,12 @@ namespace GALDALIA.FenraRen.Plugin
         /// </summary>
         private void RefreshStateTimer_Elapsed(object sender, ElapsedEventArgs e)
         {
-            // The task hops back with Invoke, so the process lookup and the ping in RefreshState
-            // run on the UI thread every 5 seconds.
+            // The ping runs on the task's pool thread, and only RefreshState hops back with Invoke,
+            // so a slow network does not freeze the window.
             Task.Factory.StartNew(() =>
             {
-                this.Invoke(new CloseMessage(RefreshState));
+                bool online = INIHelper.PingIpOrDomainName("www.baidu.com");
+                this.Invoke(new Action<bool>(RefreshState), online);
             });
         }
 
@@ -490,8 +491,11 @@ namespace GALDALIA.FenraRen.Plugin
         /// <summary>
         /// 刷新状态信息
         /// </summary>
-        private void RefreshState()
+        private void RefreshState(bool online)
         {
+            // The images replaced below are disposed at the end, so the ticks do not pile them up.
+            Image oldSoftwareImage = OpenSoftware.Image;
+            Image oldNetImage = NetStateLabel.Image;
             //检查开票软件是否已启动
             if (GetAisinoProcId() != -1)
             {
@@ -505,7 +509,7 @@ namespace GALDALIA.FenraRen.Plugin
             }
 
             //检查网络状态
-            if (INIHelper.PingIpOrDomainName("www.baidu.com"))
+            if (online)
             {
                 NetStateLabel.Text = "网络连接正常";
                 NetStateLabel.Image = Image.FromFile(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Images", "right.png"));
@@ -515,6 +519,8 @@ namespace GALDALIA.FenraRen.Plugin
                 NetStateLabel.Text = "网络连接异常";
                 NetStateLabel.Image = Image.FromFile(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Images", "false.png"));
             }
+            if (oldSoftwareImage != null) oldSoftwareImage.Dispose();
+            if (oldNetImage != null) oldNetImage.Dispose();
         }
 
         /// <summary>
@@ -988,6 +994,8 @@ namespace GALDALIA.FenraRen.Plugin
                 _timer.Close();
                 _HXTimer.Close();
                 refreshStateTimer.Close();
+                refreshTimer.Close();
+                checkDiskTimer.Close();
                 // The invoicing interface is released before the form closes.
                 UnInitialize(ptrFuncUtil);
                 this.Close();
@@ -1060,6 +1068,8 @@ namespace GALDALIA.FenraRen.Plugin
             HideCompany();
             HideCustomer();
             ShowMessagePanel.Visible = false;
+            // Taken off first, so repeated clicks keep one subscription.
+            refreshTimer.Elapsed -= RefreshTimer_Elapsed;
             refreshTimer.Elapsed += RefreshTimer_Elapsed;
             refreshTimer.Start();
             // Fetches now, then every 30 seconds until another page stops refreshTimer.
@@ -1240,6 +1250,7 @@ namespace GALDALIA.FenraRen.Plugin
 
         private void refreshBox_Click(object sender, EventArgs e)
         {
+            refreshTimer.Elapsed -= RefreshTimer_Elapsed;
             refreshTimer.Elapsed += RefreshTimer_Elapsed;
             refreshTimer.Start();
             RefreshTimer_Elapsed(null, null);
@@ -1318,7 +1329,7 @@ namespace GALDALIA.FenraRen.Plugin
                         {
                             allHms.Add(hd);
                             hms.Add(hd);
-                            pnlMain.BackgroundImage = null;
+                            this.Invoke(new Action(() => pnlMain.BackgroundImage = null));
 
 
                             // This is checked after the add, so allHms never holds more than 1000
@@ -1405,7 +1416,7 @@ namespace GALDALIA.FenraRen.Plugin
         {
 
             button3Flag = false;
-            for (int i = 1; i < num + 1; i++)
+            while (pnlMain.Controls.Count > num)
             {
                 pnlMain.Controls.Clear();
             }
@@ -1782,20 +1793,25 @@ namespace GALDALIA.FenraRen.Plugin
         }
 
         /// <summary>
-        /// A loaded jsdiskdll.dll is taken as the sign of a login. Reading another process's
-        /// modules can throw Win32Exception, for example on a bitness mismatch or when access is
-        /// denied.
+        /// A loaded jsdiskdll.dll is taken as the sign of a login. Modules that cannot be read,
+        /// for example on a bitness mismatch or when access is denied, show no sign.
         /// </summary>
         private static bool IsLoginAisino(int procId)
         {
             bool isFind = false;
-            foreach (ProcessModule module in Process.GetProcessById(procId).Modules)
+            try
             {
-                if (module.ModuleName.ToLower() == "jsdiskdll.dll")
+                foreach (ProcessModule module in Process.GetProcessById(procId).Modules)
                 {
-                    isFind = true;
-                    break;
+                    if (module.ModuleName.ToLower() == "jsdiskdll.dll")
+                    {
+                        isFind = true;
+                        break;
+                    }
                 }
+            }
+            catch (Win32Exception)
+            {
             }
             return isFind;
         }

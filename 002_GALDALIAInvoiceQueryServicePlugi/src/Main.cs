@@ -22,8 +22,7 @@ namespace GALDALIA.InvoiceQueryService.Plugin
         public static string GetData(string type, string startDate, string endDate)
         {
             GALDALIA.FenraRen.Plugin.IInvoiceQuery iInvoice = null;
-            // Only "1" and "2" fetch an interface; any other type leaves iInvoice null and the
-            // calls below throw.
+            // Only "1" and "2" fetch an interface; any other type is reported as unsupported.
             if (type == "1")
             {
                 // Type "1" uses the BwfpQuery export, type "2" the HxfpQuery export.
@@ -32,6 +31,10 @@ namespace GALDALIA.InvoiceQueryService.Plugin
             else if (type == "2")
             {
                 ReceiveInterface(out iInvoice); //接收接口
+            }
+            else
+            {
+                throw new ArgumentException("不支持的发票类型: " + type, "type");
             }
 
             int Rtn = 0;

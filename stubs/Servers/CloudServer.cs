@@ -1,16 +1,19 @@
 // Stand-in for the cloud message server. Frames are a 4-byte big-endian length and the payload.
 // It answers the connect frame (op 12) with a private-key frame and each listen request (op 39)
 // with a success frame, and keeps which connection listens on which channel. Push sends a
-// SERVER_LISTENDATA frame with one message to a channel's listener; CLIENT_SEND frames (gzipped
-// after the id when the op byte is above 128) are shown and kept in Replies. On the control port,
-// POST /push?channel=C with the message as body pushes it, GET /replies lists the replies.
+// SERVER_LISTENDATA frame with the given messages to a channel's listener; CLIENT_SEND frames
+// (gzipped after the id when the op byte is above 128) are shown and kept in Replies. On the
+// control port, POST /push?channel=C with the messages as body pushes them in one frame (each
+// message starts a line with its <?xml declaration), GET /replies lists the replies.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using GALDALIA.Basic.Util;
 using GALDALIA.Plugin.Entity.NetworkChannel;
@@ -143,28 +146,36 @@ namespace GALDALIA.StandInServers
             }
         }
 
-        /// <summary>Pushes one message to the channel's listener; false when none listens.</summary>
-        public bool Push(string channel, string requestId, string message)
+        /// <summary>
+        /// Pushes the messages in one frame to the channel's listener, each with a new request id;
+        /// false when none listens. The frame holds all record lengths, then the records.
+        /// </summary>
+        public bool Push(string channel, params string[] messages)
         {
             NetworkStream stream;
             lock (channels)
             {
                 if (!channels.TryGetValue(channel, out stream)) return false;
             }
-            var record = new MessageData(SerializeData.GetUUID());
-            record.SetRequestId(requestId);
-            record.SetData(message);
-            byte[] recordBytes = record.ToBytes();
             byte[] queue = SerializeData.StringToByteArray(channel);
             var frame = new MemoryStream();
+            var records = new MemoryStream();
             frame.WriteByte(0x3C);
-            frame.WriteByte(1);
+            frame.WriteByte((byte)messages.Length);
             frame.Write(SerializeData.IntToByteArray(queue.Length), 0, 4);
             frame.Write(queue, 0, queue.Length);
-            frame.Write(SerializeData.IntToByteArray(recordBytes.Length), 0, 4);
-            frame.Write(recordBytes, 0, recordBytes.Length);
+            foreach (string message in messages)
+            {
+                var record = new MessageData(SerializeData.GetUUID());
+                record.SetRequestId(SerializeData.GetUUID());
+                record.SetData(message);
+                byte[] recordBytes = record.ToBytes();
+                frame.Write(SerializeData.IntToByteArray(recordBytes.Length), 0, 4);
+                records.Write(recordBytes, 0, recordBytes.Length);
+                Console.WriteLine("cloud: pushed " + record.GetRequestId() + " to " + channel);
+            }
+            records.WriteTo(frame);
             Send(stream, frame.ToArray());
-            Console.WriteLine("cloud: pushed " + requestId + " to " + channel);
             return true;
         }
 
@@ -185,7 +196,8 @@ namespace GALDALIA.StandInServers
                 if (context.Request.Url.AbsolutePath == "/push")
                 {
                     string message = new StreamReader(context.Request.InputStream, Encoding.UTF8).ReadToEnd();
-                    answer = Push(context.Request.QueryString["channel"], SerializeData.GetUUID(), message) ? "pushed\n" : "nobody listens on that channel\n";
+                    string[] messages = Regex.Split(message, @"(?m)^(?=<\?xml)").Where(m => m.Trim().Length > 0).ToArray();
+                    answer = Push(context.Request.QueryString["channel"], messages) ? "pushed\n" : "nobody listens on that channel\n";
                 }
                 else
                     lock (Replies) answer = string.Join("\n\n", Replies) + "\n";

@@ -31,7 +31,7 @@ namespace GALDALIA.Tests
             Assert.Equal("661234567890", ConfigManager.Instance.Current.MachineCode);
             Assert.Equal("V1.0.0", app.Control<Label>("Version").Text);
             Assert.Contains("server config push registered: machine 661234567890", Read(Path.Combine(app.Root, "host.log")));
-            Assert.True(app.Cloud.Push(AppFixture.MachineCode + ":SYNC", "probe", "<ROOT/>"));
+            Assert.True(app.Cloud.Push(AppFixture.MachineCode + ":SYNC", "<ROOT/>"));
         }
 
         [Fact]
@@ -44,6 +44,9 @@ namespace GALDALIA.Tests
         public void CustomerHeads_PickingOneFillsTheInvoicingSoftwareAndRecordsIt()
         {
             app.Click(app.Form, "buttom1_Click");
+            app.Click(app.Form, "buttom1_Click");
+            var refresh = AppFixture.Field<System.Timers.Timer>(app.Form, "refreshTimer");
+            Assert.Single(AppFixture.Field<System.Timers.ElapsedEventHandler>(refresh, "onIntervalElapsed").GetInvocationList());
             var headForm = AppFixture.Field<HeadMessageUserControl>(typeof(FPYTTForm), "headForm");
             var list = AppFixture.Field<ListBox>(headForm, "headList");
             Assert.Contains(app.Ui(() => list.Items.Cast<HeadMessage>().ToList()), h => h.uniqueCode == "H20261214001");
@@ -171,6 +174,11 @@ namespace GALDALIA.Tests
             Assert.Contains("<hjje>1000</hjje>", issue);
             Assert.Matches("<skm>[0-9]+&lt;[0-9]+\\*&gt;[0-9]+\\+[0-9]+</skm>", issue);
             Assert.Matches("<jym>[0-9]{20}</jym>", issue);
+
+            // Both messages of one frame are answered, each under its own header.
+            List<string> both = app.PushAndWaitReplies("push-gpxxcx.xml", "push-skpfpkj.xml");
+            Assert.Contains(both, r => r.Contains("<JKID>GPXXCX-0001</JKID>") && r.Contains("<dqfpdm>044031900111</dqfpdm>"));
+            Assert.Contains(both, r => r.Contains("<JKID>SKPFPKJ-0001</JKID>") && r.Contains("<RETURNMSG>发票开具成功</RETURNMSG>"));
         }
 
         [Fact]

@@ -75,12 +75,14 @@ namespace GALDALIA.Tests
             Assert.Contains("<business comment=\"发票开具\" id=\"FPKJ\">", order.body);
 
             order.returncode = "0";
-            order.body = "<business id=\"FPKJ\"/>";
+            order.returnmsg = "开具成功&已打印";
+            order.body = "<business id=\"FPKJ\"><returnmsg><![CDATA[A&B]]></returnmsg></business>";
             JkData reply = JkData.parse(JkData.toXml(order));
             Assert.Equal("SKPFPKJ", reply.InterfaceCode);
             Assert.Equal("91440300MA5D8X2K1Q", reply.TaxpayerId);
-            Assert.Equal("<business id=\"FPKJ\"/>", reply.body);
+            Assert.Equal(order.body, reply.body);
             Assert.Contains("<RETURNCODE>0</RETURNCODE>", JkData.toXml(order));
+            Assert.Contains("<RETURNMSG>开具成功&amp;已打印</RETURNMSG>", JkData.toXml(order));
         }
 
         [Fact]
@@ -105,6 +107,12 @@ namespace GALDALIA.Tests
             Assert.Contains("\"fplxdm\":\"026\"", json);
             Assert.Contains("\"hjje\":\"1000.00\"", json);
             Assert.Contains("\"GoodsName\":\"办公用品\"", json);
+
+            // The order's goods line has no ggxh (specification).
+            DocumentModel line = Assert.Single(JkData.GetDocumentModels(JkData.parse(File.ReadAllText(Path.Combine(Data, "push-skpfpkj.xml"))).body));
+            Assert.Equal("办公用品", line.Goods);
+            Assert.Null(line.ModelNumber);
+            Assert.Equal("箱", line.Unit);
         }
 
         private static void UseHost()

@@ -57,8 +57,8 @@ namespace GALDALIA.FenraRen.Plugin.Core
 
         /// <summary>
         /// Order matters here. The callbacks are registered when the socket is created, before
-        /// anything is sent, so no reply can arrive without a handler. The connect frame is sent
-        /// before the listen requests.
+        /// anything is sent, so no reply can arrive without a handler. The connect frame is sent,
+        /// and its reply awaited, before the listen requests.
         /// </summary>
         public void SocketConnection()
         {
@@ -70,6 +70,7 @@ namespace GALDALIA.FenraRen.Plugin.Core
             byte[] connBuffer = SocketHelper.CreateConnect(uuid);
             connBuffer = SocketHelper.GetSocketBytes(connBuffer);
             SocketPlugin.SendSocketMessage(connBuffer);
+            WaitArriveData();
             List<string> channelIdListening = new List<string>() { ConfigManager.Instance.Current.MachineCode, ConfigManager.Instance.Current.MachineCode + ":SYNC" };
 
             // One listen request is sent per channel: the machine code and the machine code with
@@ -128,11 +129,17 @@ namespace GALDALIA.FenraRen.Plugin.Core
                 else if (opType == OperationDefine.SERVER_LISTENDATA)
                 {
                     byteSrc = SocketHelper.Decrypt(byteSrc);
-                    messageDatas = SocketHelper.ResolutionListenMessageDatas(byteSrc);
-                    // Only the first message of a listen frame is dispatched. It stays in the
+                    List<MessageData> received = SocketHelper.ResolutionListenMessageDatas(byteSrc);
+                    // Each message of a listen frame is dispatched in turn. It is put alone in the
                     // static messageDatas, and the reply methods later read its request id from
-                    // there.
-                    PostXmlData(messageDatas[0]);
+                    // there, so the next message waits for that reply, or for timeOut.
+                    for (int i = 0; i < received.Count; i++)
+                    {
+                        if (i > 0) replied.WaitOne(timeOut);
+                        replied.Reset();
+                        messageDatas = new List<MessageData> { received[i] };
+                        PostXmlData(received[i]);
+                    }
                 }
             }
             catch (Exception ex)
@@ -179,7 +186,7 @@ namespace GALDALIA.FenraRen.Plugin.Core
         public static void BuyInvoiceSearch(string strJson)
         {
             ILogging Logging = StaticHost.Host.SysLog;
-            // The reply is built from the header of the last received listen message. Its request
+            // The reply is built from the header of the listen message being answered. Its request
             // id is copied below so the service can match the response to its request.
             JkData jkModel = JkData.parse(messageDatas[0].GetData());
             JavaScriptSerializer serializer = new JavaScriptSerializer();
@@ -253,6 +260,7 @@ namespace GALDALIA.FenraRen.Plugin.Core
             DebugUtil.PrintDebugInfo("发送到百望云");
             //此处发送消息
             SocketPlugin.SendSocketMessage(SocketHelper.GetSocketBytes(sendBuffer));
+            replied.Set();
         }
 
 
@@ -367,6 +375,7 @@ namespace GALDALIA.FenraRen.Plugin.Core
             DebugUtil.PrintDebugInfo("发送到百望云");
             Logging.Info(strJKXML);
             SocketPlugin.SendSocketMessage(SocketHelper.GetSocketBytes(sendBuffer));
+            replied.Set();
         }
         #endregion
 
@@ -517,6 +526,7 @@ namespace GALDALIA.FenraRen.Plugin.Core
 
         private static List<byte[]> recBuffer = new List<byte[]>();
         private static List<MessageData> messageDatas = new List<MessageData>();
+        private static ManualResetEvent replied = new ManualResetEvent(false);
         private static bool isOpen = false;
         #endregion
     }

@@ -179,6 +179,8 @@ namespace GALDALIA.FenraRen.Plugin.Core
             {
                 CheckRange(data, 0, indexUUID);
                 byte[] bodBytes = Decompress(data, indexUUID);
+                if (bodBytes == null)
+                    throw new Exception("数据非法，解压失败");
                 byte[] socketBody = new byte[bodBytes.Length + indexUUID];
                 SerializeData.PutBytes(socketBody, SerializeData.GetData(data, 0, indexUUID), 0);
                 SerializeData.PutBytes(socketBody, bodBytes, indexUUID);

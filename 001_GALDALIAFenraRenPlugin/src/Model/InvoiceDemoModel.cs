@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Security;
 using System.Text;
 using System.Xml;
 using System.Xml.Serialization;
@@ -822,36 +823,40 @@ namespace GALDALIA.FenraRen.Plugin.Model
             {
                 documentModels.Add(new DocumentModel
                 {
-                    Goods = o.Element("spmc").Value,
-                    ModelNumber = o.Element("ggxh").Value,
-                    Unit = o.Element("dw").Value,
-                    Count = o.Element("spsl").Value,
-                    Price = o.Element("dj").Value,
+                    Goods = (string)o.Element("spmc"),
+                    ModelNumber = (string)o.Element("ggxh"),
+                    Unit = (string)o.Element("dw"),
+                    Count = (string)o.Element("spsl"),
+                    Price = (string)o.Element("dj"),
                 });
             });
 
             return documentModels;
         }
 
+        /// <summary>
+        /// The header values are escaped, and a CDATA end marker in the body is split across two
+        /// sections, so the receiver reads back the same text.
+        /// </summary>
         public static string toXml(JkData data)
         {
             StringBuilder sbXml = new StringBuilder();
             sbXml.AppendLine("<?xml version=\"1.0\" encoding=\"gbk\"?>");
             sbXml.AppendLine("<ROOT>");
-            sbXml.Append("<CREATETIME>").Append(data.createtime).AppendLine("</CREATETIME>");
-            sbXml.Append("<JKLX>").Append(data.InterfaceType).AppendLine("</JKLX>");
-            sbXml.Append("<JKBM>").Append(data.InterfaceCode).AppendLine("</JKBM>");
-            sbXml.Append("<QQBS>").Append(data.RequestFlag).AppendLine("</QQBS>");
+            sbXml.Append("<CREATETIME>").Append(SecurityElement.Escape(data.createtime)).AppendLine("</CREATETIME>");
+            sbXml.Append("<JKLX>").Append(SecurityElement.Escape(data.InterfaceType)).AppendLine("</JKLX>");
+            sbXml.Append("<JKBM>").Append(SecurityElement.Escape(data.InterfaceCode)).AppendLine("</JKBM>");
+            sbXml.Append("<QQBS>").Append(SecurityElement.Escape(data.RequestFlag)).AppendLine("</QQBS>");
 
-            sbXml.Append("<JKID>").Append(data.InterfaceId).AppendLine("</JKID>");
-            sbXml.Append("<FPID>").Append(data.InvoiceId).AppendLine("</FPID>");
-            sbXml.Append("<NSSBH>").Append(data.TaxpayerId).AppendLine("</NSSBH>");
-            sbXml.Append("<DYDBM>").Append(data.PrintTemplateCode).AppendLine("</DYDBM>");
+            sbXml.Append("<JKID>").Append(SecurityElement.Escape(data.InterfaceId)).AppendLine("</JKID>");
+            sbXml.Append("<FPID>").Append(SecurityElement.Escape(data.InvoiceId)).AppendLine("</FPID>");
+            sbXml.Append("<NSSBH>").Append(SecurityElement.Escape(data.TaxpayerId)).AppendLine("</NSSBH>");
+            sbXml.Append("<DYDBM>").Append(SecurityElement.Escape(data.PrintTemplateCode)).AppendLine("</DYDBM>");
 
-            sbXml.Append("<RETURNCODE>").Append(data.returncode).AppendLine("</RETURNCODE>");
-            sbXml.Append("<RETURNMSG>").Append(data.returnmsg).AppendLine("</RETURNMSG>");
+            sbXml.Append("<RETURNCODE>").Append(SecurityElement.Escape(data.returncode)).AppendLine("</RETURNCODE>");
+            sbXml.Append("<RETURNMSG>").Append(SecurityElement.Escape(data.returnmsg)).AppendLine("</RETURNMSG>");
 
-            sbXml.Append("<BODY><![CDATA[").Append(data.body).AppendLine("]]></BODY>");
+            sbXml.Append("<BODY><![CDATA[").Append(data.body == null ? null : data.body.Replace("]]>", "]]]]><![CDATA[>")).AppendLine("]]></BODY>");
             sbXml.AppendLine("</ROOT>");
 
             return sbXml.ToString();
