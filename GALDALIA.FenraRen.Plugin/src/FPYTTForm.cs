@@ -1607,7 +1607,7 @@ namespace GALDALIA.FenraRen.Plugin
                 business bus = XmlChangeModel.XmlToModel<business>(putXml);
                 JavaScriptSerializer jss = new JavaScriptSerializer();
                 string tosend = jss.Serialize(bus.body.input);
-                PutData(tosend, 515);
+                PutData(tosend, Constants.OpenInvoice);
             }
             catch (Exception ex)
             {
@@ -1776,7 +1776,7 @@ namespace GALDALIA.FenraRen.Plugin
 
         private void Login(string keyPwd)
         {
-            PutData(keyPwd, 517);
+            PutData(keyPwd, Constants.LoginInvoice);
         }
 
         /// <summary>

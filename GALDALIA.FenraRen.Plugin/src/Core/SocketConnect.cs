@@ -1,5 +1,6 @@
 using GALDALIA.FenraRen.Plugin.Core;
 using GALDALIA.FenraRen.Plugin.Model;
+using GALDALIA.FenraRen.Plugin.PInvoke;
 using GALDALIA.Basic.Util;
 using GALDALIA.Plugin.Core;
 using GALDALIA.Plugin.Entity.NetworkChannel;
@@ -79,7 +80,7 @@ namespace GALDALIA.FenraRen.Plugin.Core
             channelIdListening.ForEach(f =>
             {
                 uuid = SerializeData.GetUUID();
-                byte[] listenBuffer = SocketHelper.GetSimple(39, f, uuid, 1);
+                byte[] listenBuffer = SocketHelper.GetSimple(OperationDefine.CLIENT_ALONELISTEN, f, uuid, 1);
                 listenBuffer = SocketHelper.GetSocketBytes(listenBuffer);
                 SocketPlugin.SendSocketMessage(listenBuffer);
                 WaitArriveData();
@@ -172,7 +173,7 @@ namespace GALDALIA.FenraRen.Plugin.Core
                 else if (messageBody.Contains("<fplxdm>004</fplxdm>")) strSearch = "{\"fplxdm\":\"004\"}";
                 else if (messageBody.Contains("<fplxdm>007</fplxdm>")) strSearch = "{\"fplxdm\":\"007\"}";
 
-                fpytt.PutData(strSearch, 513);
+                fpytt.PutData(strSearch, Constants.SearchInvoice);
             }
             else if (tdjkmodel.InterfaceCode == "SKPFPKJ")
             {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using GALDALIA.Plugin.Entity.NetworkChannel;
 using GALDALIA.Basic.Util;
+using GALDALIA.FenraRen.Plugin.Model;
 using System.Security.Cryptography;
 using System.Globalization;
 using System.IO.Compression;
@@ -100,7 +101,7 @@ namespace GALDALIA.FenraRen.Plugin.Core
             // Bytes above 128 carry the high-bit form and are folded back with 256 - value, e.g.
             // 244 becomes 12. A value of 128 or below, including 128 itself, is returned
             // unchanged.
-            if (result > 128)//128以后才是操作符，反码中的哪个值为负
+            if (result > OperationDefine.COMPRESS)//128以后才是操作符，反码中的哪个值为负
                 return (Byte)(256 - result);
 
             return result;
@@ -162,9 +163,9 @@ namespace GALDALIA.FenraRen.Plugin.Core
             byte[] lenght = BitConverter.GetBytes(data.Length);
             Array.Reverse(lenght);
 
-            byte[] newBytes = new byte[data.Length + 4];
-            Buffer.BlockCopy(lenght, 0, newBytes, 0, 4);
-            Buffer.BlockCopy(data, 0, newBytes, 4, data.Length);
+            byte[] newBytes = new byte[data.Length + SerializeData.INTEGER_LENGTH];
+            Buffer.BlockCopy(lenght, 0, newBytes, 0, SerializeData.INTEGER_LENGTH);
+            Buffer.BlockCopy(data, 0, newBytes, SerializeData.INTEGER_LENGTH, data.Length);
             return newBytes;
         }
 
@@ -175,7 +176,7 @@ namespace GALDALIA.FenraRen.Plugin.Core
             // gunzipped, and only when the first byte is above 128. The first byte is not changed,
             // so callers still fold it with ResolutionOperation.
             int indexUUID = SerializeData.BYTE_LENGTH + SerializeData.BYTE_LENGTH + SerializeData.UUID_LENGTH;
-            if (data[0] > 128)
+            if (data[0] > OperationDefine.COMPRESS)
             {
                 CheckRange(data, 0, indexUUID);
                 byte[] bodBytes = Decompress(data, indexUUID);
@@ -203,7 +204,7 @@ namespace GALDALIA.FenraRen.Plugin.Core
             // The literal 13 must stay in step with GetRandom(13) and the index += 13 below.
             byte[] data = new byte[SerializeData.BYTE_LENGTH + SerializeData.BYTE_LENGTH + SerializeData.UUID_LENGTH + 13 + SerializeData.INTEGER_LENGTH + passport.Length];
             //操作   
-            data[0] = 12;
+            data[0] = OperationDefine.CLIENT_CREATE_CONNECT;
 
             //验证
             int index = SerializeData.BYTE_LENGTH + SerializeData.BYTE_LENGTH;
