@@ -286,7 +286,6 @@ namespace GALDALIA.FenraRen.Plugin
             ShowMessagePanel.Visible = false;
             //读取启动参数
             IUserConfigsManagerPlugin userConfigsManagerPlugin = Host.UserConfigsManager;
-            IConfigsManagerPlugin sysConfigsManagerPlugin = Host.SysConfigsManager;
             this.log = this.Host.SysLog;
             //启动自动更新的程序
             string appLication = AppDomain.CurrentDomain.SetupInformation.ApplicationBase;
@@ -321,7 +320,6 @@ namespace GALDALIA.FenraRen.Plugin
             pnlMain.BackgroundImage = Image.FromFile(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Images", "welcome.jpg"));
             ConfigManager.sysUserModel = model;
             ShowCompany();
-            UserDataModel userInfo = new UserDataModel();
 
             refreshStateTimer.Elapsed += RefreshStateTimer_Elapsed;
             refreshStateTimer.Start();
@@ -604,8 +602,6 @@ namespace GALDALIA.FenraRen.Plugin
                 string Start_Date = startTime.ToString("yyyy-MM-dd");
                 string End_Date = startTime.ToString("yyyy-MM-dd");
 
-                string DiskType = string.Empty;
-
                 //读取数据的参数
                 DateTime endTime;
 
@@ -638,7 +634,6 @@ namespace GALDALIA.FenraRen.Plugin
                             startTime = startTime.AddDays(Convert.ToInt32(oftenTime) - 1);
 
                             endTime = startTime;
-                            endTime.ToString("yyyy-MM-dd");
 
 
                             flag = GetDateFromDisk(End_Date, endTime);
@@ -684,7 +679,6 @@ namespace GALDALIA.FenraRen.Plugin
                     End_Date = startTime.ToString("yyyy-MM-dd");
 
                     endTime = DateTime.Now.AddDays(-1);
-                    endTime.ToString("yyyy-MM-dd");
 
 
 
@@ -751,19 +745,19 @@ namespace GALDALIA.FenraRen.Plugin
 
             // The reply is checked for these text markers. An empty result counts as a successful
             // window, after a 100 ms pause.
-            if (retMsg.ToString().Contains("返回结果为空"))
+            if (retMsg.Contains("返回结果为空"))
             {
                 Thread.Sleep(100);
                 return true;
             }
             // These two failures return false, so GetData retries them, and each retry shows its
             // message box again.
-            if (retMsg.ToString().Contains("没有注册类"))
+            if (retMsg.Contains("没有注册类"))
             {
                 MessageBox.Show("没有注册ocx~！");
                 return false;
             }
-            if (retMsg.ToString().Contains("未插USBKEY"))
+            if (retMsg.Contains("未插USBKEY"))
             {
                 MessageBox.Show("请插入税控盘~！");
                 return false;
@@ -772,7 +766,7 @@ namespace GALDALIA.FenraRen.Plugin
             // Any other reply is treated as a JSON list of invoices and uploaded.
             Host.Logger.Info("查询时间:" + start_Date + "---" + End_Date);
             //上传金税盘中读出来的内容
-            return UpDataToBW(retMsg.ToString());
+            return UpDataToBW(retMsg);
 
         }
 
@@ -803,7 +797,7 @@ namespace GALDALIA.FenraRen.Plugin
 
 
 
-                Host.Logger.Info("本次获取发票数量为：" + fpmodel.Count + "");
+                Host.Logger.Info("本次获取发票数量为：" + fpmodel.Count);
                 Host.Logger.Info("开始上传：");
                 int fpCount = 0;
 
@@ -840,10 +834,9 @@ namespace GALDALIA.FenraRen.Plugin
                         userForm.Run(fpmodel.Count, fpCount, fpCount);
 
                     }
-                    PostResultModel resultModel = new PostResultModel();
                     string str = jss.Serialize(fpmodel[i]);
                     postModel.PostData = str;
-                    resultModel = (PostResultModel)Host.OHttpClient.Post(postModel);
+                    PostResultModel resultModel = (PostResultModel)Host.OHttpClient.Post(postModel);
 
                     // Code "-10003" stops the batch at once. The remaining invoices are not posted
                     // or counted, and the method returns false.
@@ -913,7 +906,7 @@ namespace GALDALIA.FenraRen.Plugin
             catch (Exception ex)
             {
                 Host.Logger.Error(retMsg);
-                Host.Logger.Error(ex.Message.ToString());
+                Host.Logger.Error(ex.Message);
                 isConnect = false;
                 return false;
             }
@@ -1261,14 +1254,14 @@ namespace GALDALIA.FenraRen.Plugin
         /// </summary>
         private void RefreshTimer_Elapsed(object sender, ElapsedEventArgs e)
         {
-            var currentTiime = ConfigManager.ConertDateTimeInt(DateTime.Now);
+            var currentTime = ConfigManager.ConertDateTimeInt(DateTime.Now);
 
-            string requestString = "sqfs=2&dtm=&nsrsbh=" + ConfigManager.Instance.Current.TaxCode + "&jqbh=" + ConfigManager.Instance.Current.MachineCode + "&kpddm=" + ConfigManager.Instance.Current.OpenInvoiceCode + "&currentTime=" + currentTiime + "&appId=" + ConfigManager.appId;
+            string requestString = "sqfs=2&dtm=&nsrsbh=" + ConfigManager.Instance.Current.TaxCode + "&jqbh=" + ConfigManager.Instance.Current.MachineCode + "&kpddm=" + ConfigManager.Instance.Current.OpenInvoiceCode + "&currentTime=" + currentTime + "&appId=" + ConfigManager.appId;
 
             // The signature hashes the same values as the query string, in the same order: the
             // leading "2" is sqfs, and the empty dtm is left out. appSecret is appended and is
             // never sent. Any change to a query value or its order has to be made here too.
-            string sha1 = Encrypt.SHA1("2" + ConfigManager.Instance.Current.TaxCode + ConfigManager.Instance.Current.MachineCode + ConfigManager.Instance.Current.OpenInvoiceCode + currentTiime + ConfigManager.appId + ConfigManager.appSecret);
+            string sha1 = Encrypt.SHA1("2" + ConfigManager.Instance.Current.TaxCode + ConfigManager.Instance.Current.MachineCode + ConfigManager.Instance.Current.OpenInvoiceCode + currentTime + ConfigManager.appId + ConfigManager.appSecret);
             string url = ConfigManager.Instance.SysConfigModel.BaseUrl + requestString + "&sign=" + sha1;
             try
             {

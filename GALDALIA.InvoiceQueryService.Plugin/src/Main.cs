@@ -37,14 +37,13 @@ namespace GALDALIA.InvoiceQueryService.Plugin
                 throw new ArgumentException("不支持的发票类型: " + type, "type");
             }
 
-            int Rtn = 0;
             // The dates are concatenated unescaped, so they must not contain quotes or
             // backslashes; the two tax-number fields are always sent empty.
             string strData = "{\"start_date\":\"" + startDate + "\",\"end_date\":\"" + endDate + "\",\"xfsh\":\"\",\"gfsh\":\"\"}";
             iInvoice.SetRequestStr(strData); //设置请求参数，示例：{"start_date":"2020-08-20","end_date":"2020-08-20","xfsh":"","gfsh":""}
             iInvoice.Execute(); //执行请求
             // The return code is read but not checked; the reply string is returned regardless.
-            Rtn = iInvoice.GetRetCode();
+            int Rtn = iInvoice.GetRetCode();
             int ret_str_length = iInvoice.GetRetStrLength(); //获取响应参数字符串长度
             // The buffer capacity is twice the reported length plus one, so a reported length of
             // 100 gives 201 characters; the callee writes into it in place.

@@ -191,9 +191,7 @@ namespace GALDALIA.FenraRen.Plugin.Core
             // id is copied below so the service can match the response to its request.
             JkData jkModel = JkData.parse(messageDatas[0].GetData());
             JavaScriptSerializer serializer = new JavaScriptSerializer();
-            SearchInvoiceModel invoice = new SearchInvoiceModel();
-
-            invoice = serializer.Deserialize<SearchInvoiceModel>(strJson);
+            SearchInvoiceModel invoice = serializer.Deserialize<SearchInvoiceModel>(strJson);
 
             StringBuilder sbXml = new StringBuilder();
             sbXml.AppendLine(@"<?xml version=""1.0"" encoding=""gbk""?>");

@@ -56,11 +56,11 @@ namespace GALDALIA.FenraRen.Plugin.Core
             // correctly when every value uses yyyy-MM-dd HH:mm:ss.
             st.AppendLine("(invoiceid integer PRIMARY KEY autoincrement ,invoicetype varchar(20), opentime varchar(20),invoicenumber varchar(20),invoicecode varchar(20),buytaxcode varchar(30),");
             st.AppendLine("upresult varchar(20),reason varchar(150),message varchar(500), createtime varchar(20));");
-            var cc = StaticHost.Host.DbOperator.RunSql(st.ToString());
+            StaticHost.Host.DbOperator.RunSql(st.ToString());
             StaticHost.Host.DbOperator.ConnectDatabase(dbPath);
             st = new StringBuilder();
             st.AppendLine("create table headmessage(uniqueCode varchar(50),UpTime varchar(30))");
-            var bb = StaticHost.Host.DbOperator.RunSql(st.ToString());
+            StaticHost.Host.DbOperator.RunSql(st.ToString());
         }
 
         public static void CreateIndex()
@@ -68,7 +68,7 @@ namespace GALDALIA.FenraRen.Plugin.Core
             StaticHost.Host.DbOperator.ConnectDatabase(dbPath);
             StringBuilder st = new StringBuilder();
             st.AppendLine("create index openindex on Invoice (opentime)");
-            var cc = StaticHost.Host.DbOperator.RunSql(st.ToString());
+            StaticHost.Host.DbOperator.RunSql(st.ToString());
         }
 
         public static bool InsertTable(HXFPModel model, GALDALIA.Plugin.Entity.NetworkChannel.PostResultModel data, string invoiceMessage)
@@ -79,9 +79,9 @@ namespace GALDALIA.FenraRen.Plugin.Core
             // upresult stores "True" or "False". createtime uses the same sortable format as the
             // other time columns.
             st1.AppendLine("('" + Escape(model.InvoiceKind) + "','" + Escape(model.IssueDate) + "','" + Escape(model.InvoiceCode) + "','" + Escape(model.InvoiceNo) + "','" + Escape(model.SellerTaxNo) + "','" + data.Success.ToString() + "','" + Escape(data.ErrorMessage) + "','" + Escape(invoiceMessage) + "','" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "')");
-            int dd = StaticHost.Host.DbOperator.RunSql(st1.ToString());
+            int rows = StaticHost.Host.DbOperator.RunSql(st1.ToString());
             // A zero result from RunSql is reported as a failed insert.
-            if (dd == 0)
+            if (rows == 0)
             {
                 return false;
             }
@@ -95,8 +95,8 @@ namespace GALDALIA.FenraRen.Plugin.Core
             // upDateTime must use yyyy-MM-dd HH:mm:ss, or the hourly purge in GetHeadTable
             // compares it wrongly.
             st1.AppendLine("insert into headmessage(uniqueCode,UpTime) values ('" + Escape(uniqueCode) + "','" + Escape(upDateTime) + "')");
-            int dd = StaticHost.Host.DbOperator.RunSql(st1.ToString());
-            if (dd == 0)
+            int rows = StaticHost.Host.DbOperator.RunSql(st1.ToString());
+            if (rows == 0)
             {
                 return false;
             }
@@ -113,16 +113,16 @@ namespace GALDALIA.FenraRen.Plugin.Core
             // Headers older than one hour are purged first, so the returned list only covers the
             // last hour.
             sb.AppendLine("delete from headmessage where uptime<'" + timeDate + "'");
-            var aa = StaticHost.Host.DbOperator.RunSql(sb.ToString());
+            StaticHost.Host.DbOperator.RunSql(sb.ToString());
             StaticHost.Host.DbOperator.ConnectDatabase(dbPath);
             sb = new StringBuilder();
             sb.AppendLine("select * from headmessage");
-            var dd = StaticHost.Host.DbOperator.GetDataset(sb.ToString());
-            DataTable dt1 = dd.Tables[0];
+            var dataSet = StaticHost.Host.DbOperator.GetDataset(sb.ToString());
+            DataTable table = dataSet.Tables[0];
             List<HeadMessage> messageList = new List<HeadMessage>();
-            if (dt1.Rows.Count > 0)
+            if (table.Rows.Count > 0)
             {
-                foreach (DataRow dr in dt1.Rows)
+                foreach (DataRow dr in table.Rows)
                 {
                     HeadMessage model = new HeadMessage();
                     model.uniqueCode = dr["uniqueCode"].ToString();
@@ -166,9 +166,9 @@ namespace GALDALIA.FenraRen.Plugin.Core
         {
             StaticHost.Host.DbOperator.ConnectDatabase(dbPath);
             string sql = "select count(*) from invoice where invoicecode='" + Escape(invoiceCode) + "' and invoicenumber='" + Escape(invoiceNumber) + "' and invoiceType='" + Escape(invoiceType) + "'";
-            var dd = StaticHost.Host.DbOperator.GetDataset(sql);
+            var dataSet = StaticHost.Host.DbOperator.GetDataset(sql);
             // count(*) always returns exactly one row, so indexing row 0 is valid.
-            var count = Convert.ToInt32(dd.Tables[0].Rows[0][0]);
+            var count = Convert.ToInt32(dataSet.Tables[0].Rows[0][0]);
             if (count <= 0)
             {
                 return false;
@@ -191,9 +191,9 @@ namespace GALDALIA.FenraRen.Plugin.Core
             StaticHost.Host.DbOperator.ConnectDatabase(dbPath);
             // Both bounds are inclusive string comparisons, so begTime and endTime must match the
             // stored opentime format.
-            string strSQl = "select message from Invoice where opentime>='" + Escape(begTime) + "' and opentime<='" + Escape(endTime) + "'";
-            var dd = StaticHost.Host.DbOperator.GetDataset(strSQl);
-            DataTable dt = dd.Tables[0];
+            string sql = "select message from Invoice where opentime>='" + Escape(begTime) + "' and opentime<='" + Escape(endTime) + "'";
+            var dataSet = StaticHost.Host.DbOperator.GetDataset(sql);
+            DataTable dt = dataSet.Tables[0];
             List<string> messageList = new List<string>();
 
             if (dt.Rows.Count > 0)
