@@ -600,15 +600,15 @@ namespace GALDALIA.FenraRen.Plugin
                 // Start_Date keeps the original resume point. The records view receives it when
                 // the run ends.
                 string Start_Date = startTime.ToString("yyyy-MM-dd");
-                string End_Date = startTime.ToString("yyyy-MM-dd");
+                string windowStart = startTime.ToString("yyyy-MM-dd");
 
                 //读取数据的参数
                 DateTime endTime;
 
                 string oftenTime = ConfigManager.Instance.SysConfigModel.OftenTime;
-                bool flag = true;
+                bool readOk = true;
                 int days = ConfigManager.GetDays(startTime);
-                int i = 0;
+                int daysRead = 0;
                 if (!string.IsNullOrEmpty(oftenTime))
                 {
                     // The span is read in windows of OftenTime days while a window's last day is
@@ -622,22 +622,20 @@ namespace GALDALIA.FenraRen.Plugin
                         // loop, every later run also reports progress at the end.
                         isEvery = false;
 
-                        if (flag)
+                        if (readOk)
                         {
 
 
 
-                            // End_Date holds the window's first day and is passed as the start
-                            // date to GetDateFromDisk.
-                            End_Date = startTime.ToString("yyyy-MM-dd");
+                            windowStart = startTime.ToString("yyyy-MM-dd");
 
                             startTime = startTime.AddDays(Convert.ToInt32(oftenTime) - 1);
 
                             endTime = startTime;
 
 
-                            flag = GetDateFromDisk(End_Date, endTime);
-                            if (flag)
+                            readOk = GetDateFromDisk(windowStart, endTime);
+                            if (readOk)
                             {
                                 // The saved StartTime is the window's last day, not the day after,
                                 // so the next run reads that boundary day again.
@@ -646,13 +644,13 @@ namespace GALDALIA.FenraRen.Plugin
                             else
                             {
                                 // A failed window gets three more attempts, four in all. If all of
-                                // them fail, flag stays false. The window still advances, the next
+                                // them fail, readOk stays false. The window still advances, the next
                                 // pass shows "上传失败" and stops, and the final window below is
                                 // skipped.
                                 for (int j = 0; j < 3; j++)
                                 {
-                                    flag = GetDateFromDisk(End_Date, endTime);
-                                    if (flag)
+                                    readOk = GetDateFromDisk(windowStart, endTime);
+                                    if (readOk)
                                     {
                                         userConfigsManagerPlugin.ReplaceByPath("FenraRen", "SysConfig.json", "$.StartTime", endTime.ToString("yyyy-MM-dd"), "GetData");
                                         break;
@@ -661,8 +659,8 @@ namespace GALDALIA.FenraRen.Plugin
 
                             }
                             startTime = endTime.AddDays(1);
-                            i += Convert.ToInt32(oftenTime);
-                            getDataCallBack(days, i, dataCount);
+                            daysRead += Convert.ToInt32(oftenTime);
+                            getDataCallBack(days, daysRead, dataCount);
                         }
                         else
                         {
@@ -674,16 +672,16 @@ namespace GALDALIA.FenraRen.Plugin
 
                 // The last window runs from the current start to yesterday. On success, StartTime
                 // becomes today.
-                if (flag)
+                if (readOk)
                 {
-                    End_Date = startTime.ToString("yyyy-MM-dd");
+                    windowStart = startTime.ToString("yyyy-MM-dd");
 
                     endTime = DateTime.Now.AddDays(-1);
 
 
 
-                    flag = GetDateFromDisk(End_Date, endTime);
-                    if (flag)
+                    readOk = GetDateFromDisk(windowStart, endTime);
+                    if (readOk)
                     {
                         userConfigsManagerPlugin.ReplaceByPath("FenraRen", "SysConfig.json", "$.StartTime", DateTime.Now.ToString("yyyy-MM-dd"), "GetData");
                     }
@@ -691,8 +689,8 @@ namespace GALDALIA.FenraRen.Plugin
                     {
                         for (int j = 0; j < 3; j++)
                         {
-                            flag = GetDateFromDisk(End_Date, endTime);
-                            if (flag)
+                            readOk = GetDateFromDisk(windowStart, endTime);
+                            if (readOk)
                             {
                                 userConfigsManagerPlugin.ReplaceByPath("FenraRen", "SysConfig.json", "$.StartTime", DateTime.Now.ToString("yyyy-MM-dd"), "GetData");
                                 break;
@@ -705,8 +703,8 @@ namespace GALDALIA.FenraRen.Plugin
                     // that fits in the final window alone reports no progress.
                     if (!isEvery)
                     {
-                        i += Convert.ToInt32(oftenTime);
-                        getDataCallBack(days, i, dataCount);
+                        daysRead += Convert.ToInt32(oftenTime);
+                        getDataCallBack(days, daysRead, dataCount);
                     }
 
 
@@ -774,8 +772,8 @@ namespace GALDALIA.FenraRen.Plugin
         /// 将数据上传到服务器
         /// </summary>
         /// <param name="retMsg">100环境上传的字符串</param>
-        /// <param name="flag">判断是否是手动上传</param>
-        public bool UpDataToBW(string retMsg, bool flag = false)
+        /// <param name="isManual">判断是否是手动上传</param>
+        public bool UpDataToBW(string retMsg, bool isManual = false)
         {
             // Any exception, including a retMsg that is not a JSON invoice list, makes this return
             // false and sets isConnect to false.
@@ -805,9 +803,9 @@ namespace GALDALIA.FenraRen.Plugin
                 {
                     stateForm.Visible = false;
                 }
-                // flag marks a manual upload. Only then is the progress control shown and each
+                // isManual marks a manual upload. Only then is the progress control shown and each
                 // accepted invoice removed from the local store.
-                if (flag)
+                if (isManual)
                 {
                     if (!pnlMain.Controls.Contains(userForm))
                     {
@@ -824,7 +822,7 @@ namespace GALDALIA.FenraRen.Plugin
                 for (int i = 0; i < fpmodel.Count; i++)
                 {
                     fpCount++;
-                    if (flag)
+                    if (isManual)
                     {
 
 
@@ -834,8 +832,8 @@ namespace GALDALIA.FenraRen.Plugin
                         userForm.Run(fpmodel.Count, fpCount, fpCount);
 
                     }
-                    string str = jss.Serialize(fpmodel[i]);
-                    postModel.PostData = str;
+                    string invoiceJson = jss.Serialize(fpmodel[i]);
+                    postModel.PostData = invoiceJson;
                     PostResultModel resultModel = (PostResultModel)Host.OHttpClient.Post(postModel);
 
                     // Code "-10003" stops the batch at once. The remaining invoices are not posted
@@ -854,7 +852,7 @@ namespace GALDALIA.FenraRen.Plugin
                     string fpMessage = "发票代码:" + fpmodel[i].InvoiceCode + ",发票号码:" + fpmodel[i].InvoiceNo + ",开票日期:" + fpmodel[i].IssueDate;
                     if (resultModel.Success)
                     {
-                        if (flag)
+                        if (isManual)
                         {
                             SqlLite.DeleteInvoice(fpmodel[i].InvoiceNo, fpmodel[i].InvoiceCode, fpmodel[i].InvoiceKind);
                         }
@@ -871,7 +869,7 @@ namespace GALDALIA.FenraRen.Plugin
                         {
                             if (!SqlLite.GetInvoice(fpmodel[i].InvoiceNo, fpmodel[i].InvoiceCode, fpmodel[i].InvoiceKind))//当本地数据库中没有存储该发票时候才添加
                             {
-                                SqlLite.InsertTable(fpmodel[i], resultModel, str);
+                                SqlLite.InsertTable(fpmodel[i], resultModel, invoiceJson);
                             }
                         }
                     }
@@ -880,7 +878,7 @@ namespace GALDALIA.FenraRen.Plugin
                     // "-10003" is not counted.
                     ConfigManager.CacluteCount(fpmodel[i].InvoiceKind, resultModel.Success);
                 }
-                if (flag)
+                if (isManual)
                 {
                     // The result view is shown only when the batch contained invoices.
                     if (fpmodel.Count > 0)
@@ -944,7 +942,7 @@ namespace GALDALIA.FenraRen.Plugin
             ShowMessagePanel.Visible = false;
         }
         internal delegate void CloseMessage();
-        private delegate void removePictureBox<T>(T param);
+        private delegate void createBoxDelegate<T>(T param);
         private delegate void updateFormDelegate<T>(T param);
         #region 界面隐藏与消失
 
@@ -1339,7 +1337,7 @@ namespace GALDALIA.FenraRen.Plugin
 
                     });
                     // Only the heads new in this response are handed to the list.
-                    this.Invoke(new removePictureBox<List<HeadMessage>>(CreateBox), hms);
+                    this.Invoke(new createBoxDelegate<List<HeadMessage>>(CreateBox), hms);
                 }
                 else
                 {
@@ -1743,8 +1741,8 @@ namespace GALDALIA.FenraRen.Plugin
             if (!isInit)
             {
 
-                var flag = OpenDisk.Initialize(artFuncUtil);
-                if (flag == false)
+                var initialized = OpenDisk.Initialize(artFuncUtil);
+                if (initialized == false)
                 {
                     MessageBox.Show("金税盘开票初始化失败~！");
                     return false;

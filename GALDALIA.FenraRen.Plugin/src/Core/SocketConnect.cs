@@ -156,7 +156,7 @@ namespace GALDALIA.FenraRen.Plugin.Core
             ILogging Logging = StaticHost.Host.SysLog;
             string messageBody = data.GetData();
             Logging.Info(messageBody);
-            JkData tdjkmodel = JkData.parse(messageBody);
+            JkData jkModel = JkData.parse(messageBody);
             FPYTTForm fpytt = new FPYTTForm();
 
             if (messageBody.Contains("购票信息查询"))
@@ -175,9 +175,9 @@ namespace GALDALIA.FenraRen.Plugin.Core
 
                 fpytt.PutData(strSearch, Constants.SearchInvoice);
             }
-            else if (tdjkmodel.InterfaceCode == "SKPFPKJ")
+            else if (jkModel.InterfaceCode == "SKPFPKJ")
             {
-                fpytt.ChangeData(tdjkmodel.body);
+                fpytt.ChangeData(jkModel.body);
             }
         }
 

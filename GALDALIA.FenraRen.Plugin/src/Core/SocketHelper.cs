@@ -160,11 +160,11 @@ namespace GALDALIA.FenraRen.Plugin.Core
         {
             // 4-byte big-endian prefix counting only the payload. The reversal assumes a
             // little-endian host. Example: length 300 becomes 00 00 01 2C.
-            byte[] lenght = BitConverter.GetBytes(data.Length);
-            Array.Reverse(lenght);
+            byte[] lengthBytes = BitConverter.GetBytes(data.Length);
+            Array.Reverse(lengthBytes);
 
             byte[] newBytes = new byte[data.Length + SerializeData.INTEGER_LENGTH];
-            Buffer.BlockCopy(lenght, 0, newBytes, 0, SerializeData.INTEGER_LENGTH);
+            Buffer.BlockCopy(lengthBytes, 0, newBytes, 0, SerializeData.INTEGER_LENGTH);
             Buffer.BlockCopy(data, 0, newBytes, SerializeData.INTEGER_LENGTH, data.Length);
             return newBytes;
         }

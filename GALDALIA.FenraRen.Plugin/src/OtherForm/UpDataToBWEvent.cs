@@ -1,9 +1,9 @@
 namespace GALDALIA.FenraRen.Plugin.OtherForm
 {
     /// <summary>
-    /// The default for flag applies whenever callers invoke through this delegate type.
+    /// The default for isManual applies whenever callers invoke through this delegate type.
     /// </summary>
-    public delegate bool UpDataToBWHandler(string invoice, bool flag = false);
+    public delegate bool UpDataToBWHandler(string invoice, bool isManual = false);
 
     public delegate void ValueEventHandler(int value);
 }
